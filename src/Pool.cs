@@ -91,6 +91,22 @@ public class Pool : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Gives the component's object back to the pool of its name: inactive, under GoPool. An object
+	/// already back in its pool is not added a second time.
+	/// </summary>
+	public void Recycle(Component comp)
+	{
+		GameObject go = comp.gameObject;
+		if (GoDic[go.name].Contains(go))
+		{
+			return;
+		}
+		go.SetActive(false);
+		go.transform.SetParent(transform);
+		GoDic[go.name].Add(go);
+	}
+
 	public T GetGo<T>(string name) where T : Component
 	{
         // An unregistered name makes PoolPopGO return null, and this line then throws.
