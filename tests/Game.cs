@@ -26,3 +26,23 @@ static class Game
 
     public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 }
+
+static class Bow
+{
+    /// <summary>Draws with the right joystick, dragging from (x0, y0) to (x1, y1), holds, and lets go.</summary>
+    public static void Shoot(float x0, float y0, float x1, float y1, float hold)
+    {
+        StandIn.Press(Game.Find("PanelRight"), new Vector2(x0, y0));
+        StandIn.Move(new Vector2(x1, y1));
+        Game.Wait(hold);
+        StandIn.Release();
+    }
+
+    /// <summary>An enemy from the pool, as EnemyBornMgr makes one, standing still where it is put.</summary>
+    public static Enemy Target(float x)
+    {
+        var enemy = Pool.Instance.GetGo<Enemy>("Enemy", new Vector3(x, 0, 0), Quaternion.identity);
+        enemy.Init(1);
+        return enemy;
+    }
+}
