@@ -90,3 +90,185 @@ public class BattleTests
         Assert.True(seen[1] && seen[2] && seen[3] && seen[4]);
     }
 }
+
+public class ArrowTests
+{
+    [Fact]
+    public void ArrowsFallSlowDownAndStickInABackground()
+    {
+        Game.Start();
+        Game.Wait(0.1f);
+        Bow.Shoot(500, 300, 400, 300, 2);
+        Transform arrow = Mgr.instance.allArrows[0].transform;
+        Vector3 p0 = arrow.position;
+        Game.Wait(0.2f);
+        Vector3 p1 = arrow.position;
+        Game.Wait(0.2f);
+        Vector3 p2 = arrow.position;
+        Assert.True(p2.x - p1.x < p1.x - p0.x);
+        Assert.True(p2.y < p1.y && p1.y < p0.y);
+
+        var wall = new GameObject("Wall") { tag = "Bg" };
+        wall.transform.position = new Vector3(p2.x + 5, p2.y, 0);
+        wall.AddComponent<Collider2D>().size = new Vector2(1, 40);
+        Game.Wait(0.5f);
+        Assert.Same(wall.transform, arrow.parent);
+        Vector3 stuck = arrow.position;
+        wall.transform.position += new Vector3(0, 3, 0);
+        Game.Wait(0.5f);
+        Assert.Equal(stuck.y + 3, arrow.position.y, 3);
+    }
+
+    [Fact]
+    public void AnArrowHurtsPushesAndSticksInAnEnemy()
+    {
+        Game.Start();
+        Game.Wait(1f / 60);
+        Transform hero = Player.Instance.transform;
+        GameObject enemy = null;
+        while (enemy == null || Mathf.Abs(enemy.transform.position.x - hero.position.x) > 14)
+        {
+            Game.Wait(1f / 60);
+            enemy = Game.Find("Enemy");
+        }
+        float side = Mathf.Abs(enemy.transform.position.x - hero.position.x) / (enemy.transform.position.x - hero.position.x);
+        Bow.Shoot(500, 300, 500 - 100 * side, 300, 1.5f);
+        float gap = Mathf.Abs(enemy.transform.position.x - hero.position.x);
+        Game.Wait(0.25f);
+        Assert.Same(enemy.transform, Mgr.instance.allArrows[0].transform.parent);
+        Assert.True(Mathf.Abs(enemy.transform.position.x - hero.position.x) > gap);
+    }
+
+    [Fact]
+    public void AnArrowFliesThroughAsManyEnemiesAsItHasPierces()
+    {
+        Game.Start();
+        Game.Wait(0.1f);
+        Enemy first = Bow.Target(26), second = Bow.Target(30);
+        Bow.Shoot(500, 300, 400, 300, 2);
+        Game.Wait(0.5f);
+        Assert.Same(first.transform, Mgr.instance.allArrows[0].transform.parent);
+
+        Data.SetIndexPassNum(1);
+        Bow.Shoot(500, 300, 400, 300, 2);
+        Game.Wait(0.5f);
+        Assert.Same(second.transform, Mgr.instance.allArrows[1].transform.parent);
+    }
+
+    [Fact]
+    public void ThePoolHandsBackWhatWasRecycledOnceAndNeverTwice()
+    {
+        Game.Start();
+        Arrow arrow = Pool.Instance.GetGo<Arrow>("Arrow", Vector3.zero, Quaternion.identity);
+        Pool.Instance.Recycle(arrow);
+        Pool.Instance.Recycle(arrow.transform);
+        Assert.False(arrow.gameObject.activeSelf);
+        Assert.Same(Pool.Instance.transform, arrow.transform.parent);
+
+        Arrow again = Pool.Instance.GetGo<Arrow>("Arrow", Vector3.right, Quaternion.identity);
+        Arrow other = Pool.Instance.GetGo<Arrow>("Arrow", Vector3.right, Quaternion.identity);
+        Assert.Same(arrow, again);
+        Assert.True(again.gameObject.activeInHierarchy);
+        Assert.NotSame(again, other);
+        Assert.Equal("Arrow", other.name);
+    }
+}
+
+public class EnemyTests
+{
+    [Fact]
+    public void EnemiesWalkUpStopAndSwingASwordThatHurtsAndPushes()
+    {
+        Game.Start();
+        Game.Wait(1f / 60);
+        Transform hero = Player.Instance.transform;
+        GameObject sword = null;
+        for (int i = 0; i < 60 * 30 && sword == null; i++)
+        {
+            Game.Wait(1f / 60);
+            sword = Game.Find("Sword");
+        }
+        Enemy enemy = sword.transform.parent.GetComponent<Enemy>();
+        float gap = Mathf.Abs(enemy.transform.position.x - hero.position.x);
+        Assert.InRange(gap, 3, 5);
+        Game.Wait(0.5f);
+        Assert.True(Mathf.Abs(enemy.transform.position.x - hero.position.x) > gap + 2);
+        Assert.Null(Game.Find("Sword"));
+        Assert.Equal(0, Data.GetDieCnt());
+    }
+
+    [Fact]
+    public void TheHeroDiesAndTheGameEnds()
+    {
+        Game.Start();
+        Game.Wait(1f / 60);
+        while (Data.GetDieCnt() == 0) Game.Wait(1f / 60);
+        Assert.Null(Game.Find("PanelGameOver(Clone)"));
+        Game.Wait(1);
+        Assert.NotNull(Game.Find("PanelGameOver(Clone)/BtnRestart"));
+        Assert.Null(Game.Find("PanelGameOver(Clone)/BtnGotoShop"));
+        Assert.Null(Game.Find("Player(Clone)/Model"));
+        Assert.NotNull(Game.Find("PanelMask(Clone)"));
+        Assert.NotNull(Game.Find("Enemy"));
+        Game.Wait(2.5f);
+        Assert.Null(Game.Find("Enemy"));
+        Assert.Null(Game.Find("EnemyBig"));
+    }
+
+    [Fact]
+    public void AnEnemyDiesIsCountedAndDropsSouls()
+    {
+        Game.Start();
+        Data.SetIndexDropMoneyRate(5);
+        Game.Wait(0.1f);
+        Assert.Null(Game.Find("PanelMoney(Clone)/PanelMoney"));
+        Enemy enemy = Bow.Target(26);
+        while (Data.GetKillEnemyCnt() == 0)
+        {
+            Bow.Shoot(500, 300, 400, 300, 2);
+            Game.Wait(0.3f);
+        }
+        Assert.Equal(1, Data.GetMoneyCount());
+        Assert.Equal(1, Data.GetAllGetMoneyCnt());
+        Assert.Equal("1", Game.Text("PanelMoney(Clone)/PanelMoney/TextMoney"));
+        Game.Wait(1);
+        Assert.False(enemy.gameObject.activeSelf);
+    }
+}
+
+public class SceneryTests
+{
+    [Fact]
+    public void TipsPopUpAndGoBackToThePool()
+    {
+        Game.Start();
+        Game.Wait(0.1f);
+        Game.Click("BtnMenu");
+        StandIn.Press(Game.Find("SliderMusicVolume"), new Vector2(100, 100));
+        StandIn.Release();
+        GameObject tip = Game.Find("PanelTip(Clone)/ItemTip");
+        Assert.Equal("箭之世界没有传声媒介", tip.GetComponent<UnityEngine.UI.Text>().text);
+        Game.Wait(1.1f);
+        Assert.False(tip.activeSelf);
+        Assert.Same(Pool.Instance.transform, tip.transform.parent);
+
+        StandIn.Press(Game.Find("SliderEffectVolume"), new Vector2(100, 100));
+        StandIn.Release();
+        Assert.Same(tip, Game.Find("PanelTip(Clone)/ItemTip"));
+        Game.Wait(1.1f);
+        Assert.False(tip.activeSelf);
+    }
+
+    [Fact]
+    public void TheBackgroundFollowsTheHero()
+    {
+        Game.Start();
+        Game.Wait(0.1f);
+        var bg = new GameObject("Bg").AddComponent<BgMove>();
+        bg.moveSpeed = 0.5f;
+        StandIn.Press(Game.Find("PanelLeft"), new Vector2(100, 100));
+        StandIn.Move(new Vector2(200, 100));
+        Game.Wait(1);
+        Assert.InRange(bg.transform.position.x, 14.8f, 15.1f);
+    }
+}

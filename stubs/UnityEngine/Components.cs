@@ -95,7 +95,7 @@ namespace UnityEngine
             {
                 if (evt.time > before && evt.time <= clipTime) StandIn.SendAll(gameObject, evt.functionName);
             }
-            if (clipTime >= clip.length) Stop();
+            if (clip != null && clipTime >= clip.length) Stop();
         }
     }
 }
