@@ -15,11 +15,11 @@ public class Timer : MonoBehaviour
     private void Update()
     {
         timer += Time.deltaTime;
-        // The counter is zeroed rather than reduced by the interval, so the leftover fraction of
-        // each second is lost and the total runs slightly slow.
+        // The interval is taken off the counter, so the leftover fraction counts toward the next
+        // second.
         if (timer > saveInverval)
         {
-            timer = 0;
+            timer -= saveInverval;
             Data.SetAllPlayTime(Data.GetAllPlayTime() + 1);
         }
     }

@@ -97,7 +97,7 @@ public class UILevelUpMgr : UIBase
     public override void OnShow()
     {
         panelLevelUp.SetActive(false);
-        btnOpenDialog.gameObject.SetActive(false);
+        btnOpenDialog.gameObject.SetActive(true);
         btnOpenLevelUp.gameObject.SetActive(false);
         btnLeave.gameObject.SetActive(false);
         btnNewGamePlus.gameObject.SetActive(false);
@@ -114,8 +114,6 @@ public class UILevelUpMgr : UIBase
             }
         }
 
-        // The dialog button is shown regardless of the end3 branch above.
-        btnOpenDialog.gameObject.SetActive(true);
         curIndex = 0;
         panelDialog.SetActive(false);
         textDialog.text = string.Empty;
@@ -165,7 +163,7 @@ public class UILevelUpMgr : UIBase
         panelDialog.SetActive(true);
         curDialog = DialogData.GetDialogsEnd1();
 
-        // curIndex is not reset here; it relies on its current value.
+        curIndex = 0;
         textDialog.text = this.curDialog[curIndex];
     }
 

@@ -20,6 +20,23 @@ static class Game
         for (int i = (int)System.Math.Round(seconds * 60); i > 0; i--) StandIn.Frame(1f / 60);
     }
 
+    /// <summary>Stands still until the enemies have killed the hero and the game-over panel is up.</summary>
+    public static void UntilGameOver()
+    {
+        while (Find("PanelGameOver(Clone)") == null) Wait(0.1f);
+    }
+
+    /// <summary>A new game whose save holds the given souls, played to game over and on to the shop.</summary>
+    public static void Shop(int souls)
+    {
+        Start();
+        Wait(1f / 60);
+        Data.SetAllGetMoneyCnt(souls);
+        Data.SetMoneyCount(souls);
+        UntilGameOver();
+        Click("BtnGotoShop");
+    }
+
     public static GameObject Find(string name) => StandIn.Find(name);
 
     public static void Click(string name) => StandIn.Click(Find(name) ?? throw new Xunit.Sdk.XunitException("no active " + name));
