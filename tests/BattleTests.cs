@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests
+public class BattleTests : GameTest
 {
     [Fact]
     public void LeftJoystickMovesFacesCountsDistanceAndSlowsWhileDrawing()
@@ -91,7 +91,7 @@ public class BattleTests
     }
 }
 
-public class ArrowTests
+public class ArrowTests : GameTest
 {
     [Fact]
     public void ArrowsFallSlowDownAndStickInABackground()
@@ -174,7 +174,7 @@ public class ArrowTests
     }
 }
 
-public class EnemyTests
+public class EnemyTests : GameTest
 {
     [Fact]
     public void EnemiesWalkUpStopAndSwingASwordThatHurtsAndPushes()
@@ -236,7 +236,7 @@ public class EnemyTests
     }
 }
 
-public class SceneryTests
+public class SceneryTests : GameTest
 {
     [Fact]
     public void TipsPopUpAndGoBackToThePool()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class GameOverTests
+public class GameOverTests : GameTest
 {
     [Fact]
     public void RestartBeginsANewRun()
@@ -42,7 +42,7 @@ public class GameOverTests
     }
 }
 
-public class LevelUpTests
+public class LevelUpTests : GameTest
 {
     static void ReadDialog()
     {
@@ -180,7 +180,7 @@ public class LevelUpTests
     }
 }
 
-public class MenuTests
+public class MenuTests : GameTest
 {
     [Fact]
     public void TheMenuSnapsVolumesBackLeadsToStatisticsAndCloses()
@@ -235,7 +235,7 @@ public class MenuTests
     }
 }
 
-public class SaveTests
+public class SaveTests : GameTest
 {
     static void SetAll(int v)
     {

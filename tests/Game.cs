@@ -4,11 +4,20 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>Fails a test whose game printed an error, as a message that throws does.</summary>
+public abstract class GameTest : System.IDisposable
+{
+    public void Dispose() => Assert.Equal("", Game.errors.ToString());
+}
+
 /// <summary>Starts a fresh game as the host does and plays it through the stand-in's input.</summary>
 static class Game
 {
+    public static StringWriter errors = new StringWriter();
+
     public static void Start(int seed = 1)
     {
+        System.Console.SetError(errors = new StringWriter());
         File.Delete("PlayerPrefs.txt");
         UnityEngine.Random.InitState(seed);
         StandIn.Restart();

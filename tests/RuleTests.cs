@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RuleTests
+public class RuleTests : GameTest
 {
     [Fact]
     public void EachUpgradeCostsItsNextCellUntilMax()
