@@ -126,11 +126,7 @@ public class ArrowTests : GameTest
         Game.Wait(1f / 60);
         Transform hero = Player.Instance.transform;
         GameObject enemy = null;
-        while (enemy == null || Mathf.Abs(enemy.transform.position.x - hero.position.x) > 14)
-        {
-            Game.Wait(1f / 60);
-            enemy = Game.Find("Enemy");
-        }
+        Game.Until(() => (enemy = Game.Find("Enemy")) != null && Mathf.Abs(enemy.transform.position.x - hero.position.x) <= 14);
         float side = Mathf.Abs(enemy.transform.position.x - hero.position.x) / (enemy.transform.position.x - hero.position.x);
         Bow.Shoot(500, 300, 500 - 100 * side, 300, 1.5f);
         float gap = Mathf.Abs(enemy.transform.position.x - hero.position.x);
@@ -183,11 +179,7 @@ public class EnemyTests : GameTest
         Game.Wait(1f / 60);
         Transform hero = Player.Instance.transform;
         GameObject sword = null;
-        for (int i = 0; i < 60 * 30 && sword == null; i++)
-        {
-            Game.Wait(1f / 60);
-            sword = Game.Find("Sword");
-        }
+        Game.Until(() => (sword = Game.Find("Sword")) != null);
         Enemy enemy = sword.transform.parent.GetComponent<Enemy>();
         float gap = Mathf.Abs(enemy.transform.position.x - hero.position.x);
         Assert.InRange(gap, 3, 5);
@@ -202,7 +194,7 @@ public class EnemyTests : GameTest
     {
         Game.Start();
         Game.Wait(1f / 60);
-        while (Data.GetDieCnt() == 0) Game.Wait(1f / 60);
+        Game.Until(() => Data.GetDieCnt() > 0);
         Assert.Null(Game.Find("PanelGameOver(Clone)"));
         Game.Wait(1);
         Assert.NotNull(Game.Find("PanelGameOver(Clone)/BtnRestart"));

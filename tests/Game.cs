@@ -29,11 +29,14 @@ static class Game
         for (int i = (int)System.Math.Round(seconds * 60); i > 0; i--) StandIn.Frame(1f / 60);
     }
 
-    /// <summary>Stands still until the enemies have killed the hero and the game-over panel is up.</summary>
-    public static void UntilGameOver()
+    /// <summary>Runs frames until the condition holds.</summary>
+    public static void Until(System.Func<bool> condition)
     {
-        while (Find("PanelGameOver(Clone)") == null) Wait(0.1f);
+        while (!condition()) Wait(1f / 60);
     }
+
+    /// <summary>Stands still until the enemies have killed the hero and the game-over panel is up.</summary>
+    public static void UntilGameOver() => Until(() => Find("PanelGameOver(Clone)") != null);
 
     /// <summary>A new game whose save holds the given souls, played to game over and on to the shop.</summary>
     public static void Shop(int souls)

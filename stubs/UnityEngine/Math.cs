@@ -184,6 +184,5 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time => (float)StandIn.time;
     }
 }

@@ -30,11 +30,7 @@ namespace UnityEngine
             return (T)StandIn.Clone(original, parent, worldPositionStays);
         }
 
-        public static void Destroy(Object obj)
-        {
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go) go.dying = true;
-        }
+        public static void Destroy(Object obj) => ((GameObject)obj).dying = true;
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -114,18 +110,8 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool awoken;
-        bool isEnabled = true;
 
-        public bool enabled
-        {
-            get => isEnabled;
-            set
-            {
-                bool wasOff = !isEnabled;
-                isEnabled = value;
-                if (value && wasOff && awoken && gameObject.wasActive) StandIn.Send(this, "OnEnable");
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public sealed class Coroutine
