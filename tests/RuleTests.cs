@@ -30,7 +30,8 @@ public class RuleTests : GameTest
         {
             Data.ResetLevelUpData();
             Data.SetIndexHp(System.Math.Min(count, 5));
-            Data.SetIndexSpeed(count - Data.GetIndexHp());
+            Data.SetIndexSpeed(System.Math.Clamp(count - 5, 0, 5));
+            Data.SetIndexDamage(System.Math.Max(count - 10, 0));
             var picked = Enumerable.Range(0, 100).Select(_ => DialogData.GetDialogByWeight()).ToArray();
             Assert.All(picked, d => Assert.Contains(dialogs, w => w.dialog == d));
         }
