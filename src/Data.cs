@@ -376,8 +376,7 @@ public static class Data
 
     public static int GetLevelUpCnt()
     {
-        // Pierce level is not counted here, so buying it does not advance dialogue stages.
-        return GetIndexHp() + GetIndexSpeed() + GetIndexDamage() + GetIndexChargeTime() + GetIndexMoreArrowRate() + GetIndexDropMoneyRate();
+        return GetIndexHp() + GetIndexSpeed() + GetIndexDamage() + GetIndexChargeTime() + GetIndexMoreArrowRate() + GetIndexPassNum() + GetIndexDropMoneyRate();
     }
 
     public static int GetAllLevelUpCnt()

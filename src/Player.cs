@@ -81,6 +81,7 @@ public class Player : MonoBehaviour
 
         isShocking = false;
 
+        anim.Play("Idle");
         model.SetActive(true);
         this.transform.position = playerBornPos;
         shooter.ReSet();

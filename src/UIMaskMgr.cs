@@ -36,7 +36,11 @@ public class UIMaskMgr : UIBase
 			// adds about 0.033 per frame.
 			alpha += 1.0f / UIMgr.eyesCloseTime * Time.deltaTime;
 			if (alpha > 1 && action != null)
-				action();
+			{
+				System.Action act = action;
+				action = null;
+				act();
+			}
 		}
 		else
 		{

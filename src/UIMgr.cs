@@ -128,7 +128,8 @@ public class UIMgr : MonoBehaviour
 
     void Update()
     {
-        foreach (var keyValuePair in panelsDic)
+        // A copy is iterated because a panel may close itself in its OnUpdate.
+        foreach (var keyValuePair in new List<KeyValuePair<panelType, UIBase>>(panelsDic))
         {
             keyValuePair.Value.OnUpdate();
         }

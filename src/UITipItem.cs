@@ -17,10 +17,10 @@ public class UITipItem : MonoBehaviour
         var clips = anim.runtimeAnimatorController.animationClips;
         for (int i = 0; i < clips.Length; i++)
         {
-            if (clips[i].name == "Tip")
+            if (clips[i].name == "Tip" && clips[i].events.Length == 0)
             {
-                // An event is added to the shared clip on every call, so repeated tips stack more
-                // ClosePanel events onto it.
+                // The clip is shared by every tip, so its ClosePanel event is added only on the first
+                // call.
                 var eventTime = new AnimationEvent();
                 eventTime.time = clips[i].length;
                 eventTime.functionName = "ClosePanel";

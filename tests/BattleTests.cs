@@ -249,6 +249,7 @@ public class SceneryTests : GameTest
         Assert.Same(tip, Game.Find("PanelTip(Clone)/ItemTip"));
         Game.Wait(1.1f);
         Assert.False(tip.activeSelf);
+        Assert.Single(tip.GetComponent<Animator>().runtimeAnimatorController.animationClips.Single(c => c.name == "Tip").events);
     }
 
     [Fact]

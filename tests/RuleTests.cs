@@ -23,7 +23,6 @@ public class RuleTests : GameTest
     public void DialogStageFollowsTheUpgradesBoughtAndLinesFollowTheWeights()
     {
         Game.Start();
-        Data.SetIndexPassNum(3);
         Assert.Same(DialogData.dialogsBegin[0].dialog, DialogData.GetDialogByWeight());
         var stages = new[] { (1, DialogData.dialogs1), (6, DialogData.dialogs1), (7, DialogData.dialogs2), (13, DialogData.dialogs3) };
         foreach (var (count, dialogs) in stages)

@@ -46,9 +46,11 @@ namespace UnityEngine
         public float length;
         /// <summary>Paths of child objects that the clip shows while it plays.</summary>
         public string[] show = new string[0];
-        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        readonly List<AnimationEvent> added = new List<AnimationEvent>();
 
-        public void AddEvent(AnimationEvent evt) => events.Add(evt);
+        public AnimationEvent[] events => added.ToArray();
+
+        public void AddEvent(AnimationEvent evt) => added.Add(evt);
     }
 
     public class RuntimeAnimatorController : Object
@@ -91,7 +93,7 @@ namespace UnityEngine
             if (clip == null) return;
             float before = clipTime;
             clipTime += deltaTime;
-            foreach (var evt in clip.events.ToArray())
+            foreach (var evt in clip.events)
             {
                 if (evt.time > before && evt.time <= clipTime) StandIn.SendAll(gameObject, evt.functionName);
             }
