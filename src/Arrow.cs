@@ -23,7 +23,7 @@ public class Arrow : MonoBehaviour
     float speedReduceTime = 1;
     float moveSpeedRate = 1;
     float gravity = -30;
-    Vector3 gritySpeed = Vector3.zero;
+    Vector3 gravitySpeed = Vector3.zero;
 
     float damageRate = 10;
 
@@ -59,7 +59,7 @@ public class Arrow : MonoBehaviour
         oMoveSpeed = transform.rotation * Vector3.right * power;
         moveSpeedRate = 1;
         dTime = 0;
-        gritySpeed = Vector3.zero;
+        gravitySpeed = Vector3.zero;
 
         currentAngle = Vector3.zero;
 
@@ -76,18 +76,18 @@ public class Arrow : MonoBehaviour
         }
         // Gravity speed grows linearly with flight time, so after 0.5 s it is -15 per second
         // downward.
-        gritySpeed.y = gravity * (dTime += Time.deltaTime);
+        gravitySpeed.y = gravity * (dTime += Time.deltaTime);
 
         // Forward speed falls linearly to zero over speedReduceTime seconds; the clamp keeps it
         // from reversing.
         moveSpeedRate -= 1 / speedReduceTime * Time.deltaTime;
         moveSpeedRate = Mathf.Clamp01(moveSpeedRate);
         curMoveSpeed = oMoveSpeed * moveSpeedRate;
-        transform.position += (curMoveSpeed + gritySpeed) * Time.deltaTime;
+        transform.position += (curMoveSpeed + gravitySpeed) * Time.deltaTime;
 
         // The sprite is turned to face along the combined velocity, so the arrow tips downward as
         // it slows.
-        currentAngle.z = Mgr.AngleSigned(Vector3.right, curMoveSpeed + gritySpeed, Vector3.forward);
+        currentAngle.z = Mgr.AngleSigned(Vector3.right, curMoveSpeed + gravitySpeed, Vector3.forward);
         transform.eulerAngles = currentAngle;
     }
 
@@ -109,11 +109,11 @@ public class Arrow : MonoBehaviour
         else if (collision.gameObject.tag == "Enemy")
         {
             Enemy enemy = collision.GetComponent<Enemy>();
-            float ramdomRate = Random.Range(fluctuateMin, fluctuateMax);
-            float ownForceBackPower = moveSpeedRate * forceBackRate * ramdomRate;
+            float randomRate = Random.Range(fluctuateMin, fluctuateMax);
+            float ownForceBackPower = moveSpeedRate * forceBackRate * randomRate;
             // Slower arrows hit weaker; fixDamageByArrowNum must have a key for every arrow count
             // in use, or the lookup throws.
-            float damage = moveSpeedRate * damageRate * ramdomRate * Data.fixDamageByArrowNum[arrowNum];
+            float damage = moveSpeedRate * damageRate * randomRate * Data.fixDamageByArrowNum[arrowNum];
             enemy.OnHitByArrow(transform.eulerAngles, ownForceBackPower, damage);
             // While pierces remain the arrow keeps flying through the enemy; only the last hit
             // embeds it.

@@ -30,7 +30,7 @@ public class EnemyBornMgr : MonoBehaviour
     /// Only enemies in this list are ticked, so recycling an enemy also removes it from this list.
     /// </summary>
     private List<Enemy> allAliveEnemys = new List<Enemy>();
-    private Queue<EnemyType> readyBronEnemys = new Queue<EnemyType>();
+    private Queue<EnemyType> readyBornEnemys = new Queue<EnemyType>();
     private Queue<WaveData> waveDatas = new Queue<WaveData>();
 
     private WaitForSeconds waitBornInterval = new WaitForSeconds(bornInterval);
@@ -44,7 +44,7 @@ public class EnemyBornMgr : MonoBehaviour
 
     public void ReStartBornEnemy()
     {
-        readyBronEnemys.Clear();
+        readyBornEnemys.Clear();
         RecycleAllEnemys();
 
         waveDatas.Clear();
@@ -87,7 +87,7 @@ public class EnemyBornMgr : MonoBehaviour
                 yield return new WaitForSeconds(wave._time);
                 for (int i = 0; i < wave._num; i++)
                 {
-                    readyBronEnemys.Enqueue(wave._type);
+                    readyBornEnemys.Enqueue(wave._type);
                 }
             }
 
@@ -101,7 +101,7 @@ public class EnemyBornMgr : MonoBehaviour
     {
         while (true)
         {
-            readyBronEnemys.Enqueue(EnemyType.normal);
+            readyBornEnemys.Enqueue(EnemyType.normal);
 
             // The integer overload of Random.Range excludes the upper bound, so the wait is 0 to 9
             // whole seconds; a 0 wait still yields one frame.
@@ -115,9 +115,9 @@ public class EnemyBornMgr : MonoBehaviour
         // good at game over.
         while (!Mgr.instance.isGameOver)
         {
-            if (readyBronEnemys.Count > 0)
+            if (readyBornEnemys.Count > 0)
             {
-                EnemyType type = readyBronEnemys.Dequeue();
+                EnemyType type = readyBornEnemys.Dequeue();
                 InstantiateEnemy(type);
             }
 

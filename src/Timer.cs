@@ -5,7 +5,7 @@ public class Timer : MonoBehaviour
 
     float timer;
 
-    private const int saveInverval = 1; // 1 second
+    private const int saveInterval = 1; // 1 second
 
     private void Awake()
     {
@@ -17,9 +17,9 @@ public class Timer : MonoBehaviour
         timer += Time.deltaTime;
         // The interval is taken off the counter, so the leftover fraction counts toward the next
         // second.
-        if (timer > saveInverval)
+        if (timer > saveInterval)
         {
-            timer -= saveInverval;
+            timer -= saveInterval;
             Data.SetAllPlayTime(Data.GetAllPlayTime() + 1);
         }
     }

@@ -43,11 +43,11 @@ public class UILevelUpItem : MonoBehaviour
         levelUpBtn.onClick.RemoveAllListeners();
         levelUpBtn.onClick.AddListener(() =>
         {
-            var curHoney = Data.GetMoneyCount();
-            if (curHoney >= needMoney)
+            var curMoney = Data.GetMoneyCount();
+            if (curMoney >= needMoney)
             {
                 Data.SetAllSpendMoneyCnt(Data.GetAllSpendMoneyCnt() + needMoney);
-                Data.SetMoneyCount(curHoney - needMoney, "SpendMoney");
+                Data.SetMoneyCount(curMoney - needMoney, "SpendMoney");
                 Data.SetAllLevelUpCnt(Data.GetAllLevelUpCnt() + 1);
                 data.setLevel(data.getLevel() + 1);
                 // The refresh re-enters SetData for every item, updating costs, levels and

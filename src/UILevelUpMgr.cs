@@ -86,7 +86,7 @@ public class UILevelUpMgr : UIBase
             levelUpItems[i] = Instantiate(prefabLevelUp, contentLevelUp);
         }
 
-        btnOpenDialog.onClick.AddListener(OpenDiaLog);
+        btnOpenDialog.onClick.AddListener(OpenDialog);
         btnNextDialog.onClick.AddListener(NextDialog);
         btnOpenLevelUp.onClick.AddListener(OpenLevelUp);
         btnLeave.onClick.AddListener(Leave);
@@ -120,7 +120,7 @@ public class UILevelUpMgr : UIBase
     }
 
 
-    void OpenDiaLog()
+    void OpenDialog()
     {
         panelDialog.SetActive(true);
         btnOpenDialog.gameObject.SetActive(false);
