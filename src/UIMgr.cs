@@ -81,13 +81,13 @@ public class UIMgr : MonoBehaviour
         {
             uiData panelData = UIData.panelsData[type];
             var path = "Prefabs/UI/" + panelData.path;
-            var excutor = Resources.Load<UIBase>(path);
-            if (null == excutor)
+            var prefab = Resources.Load<UIBase>(path);
+            if (null == prefab)
             {
                 Debug.LogError("找不到" + path);
                 return;
             }
-            var panel = Instantiate(excutor, canvasDic[panelData.layer]) as UIBase;
+            var panel = Instantiate(prefab, canvasDic[panelData.layer]);
             panelsDic.Add(type, panel);
         }
     }

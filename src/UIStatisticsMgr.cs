@@ -8,7 +8,7 @@ public class UIStatisticsMgr : UIBase
 	[SerializeField] Button btnDelete;
 	UIStatisticsItem prefab;
 	UIStatisticsItem[] items;
-	int levelUpItemCount;
+	int itemCount;
 
 	public override void OnCreate()
 	{
@@ -31,9 +31,9 @@ public class UIStatisticsMgr : UIBase
 		string path = "Prefabs/UI/ItemStatistics";
 		prefab = Resources.Load<UIStatisticsItem>(path);
 		// The item count is fixed here. Entries added to statisticsDatas later get no row.
-		levelUpItemCount = Data.statisticsDatas.Count;
-		items = new UIStatisticsItem[levelUpItemCount];
-		for (int i = 0; i < levelUpItemCount; i++)
+		itemCount = Data.statisticsDatas.Count;
+		items = new UIStatisticsItem[itemCount];
+		for (int i = 0; i < itemCount; i++)
 		{
 			items [i] = Instantiate(prefab, content);
 		}
@@ -41,7 +41,7 @@ public class UIStatisticsMgr : UIBase
 
 	public void RefreshItems()
 	{
-		for (int i = 0; i < levelUpItemCount; i++)
+		for (int i = 0; i < itemCount; i++)
 		{
 			items[i].SetData(Data.statisticsDatas[i]);
 		}

@@ -11,7 +11,7 @@ public class UITipItem : MonoBehaviour
         tipText = gameObject.GetComponent<Text>();
         tipText.text = tip;
 
-        var anim = gameObject.GetComponent<Animator>(); ;
+        var anim = gameObject.GetComponent<Animator>();
         anim.Play("Tip");
 
         var clips = anim.runtimeAnimatorController.animationClips;
