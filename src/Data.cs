@@ -8,11 +8,11 @@ public class StatisticsData
     public string title;
     public Func<int> getNum;
 
-    public StatisticsData(int i, string a, Func<int> func)
+    public StatisticsData(int id, string title, Func<int> getNum)
     {
-        id = i;
-        title = a;
-        getNum = func;
+        this.id = id;
+        this.title = title;
+        this.getNum = getNum;
     }
 }
 
@@ -26,15 +26,15 @@ public class LevelUpData
     public Func<int> getLevel;
     public Action<int> setLevel;
 
-    public LevelUpData(int i, string a, string b, string c, Func<int> func1, Func<int> func2, Action<int> action)
+    public LevelUpData(int id, string title, string desc, string tip, Func<int> getCost, Func<int> getLevel, Action<int> setLevel)
     {
-        id = i;
-        title = a;
-        desc = b;
-        tip = c;
-        getCost = func1;
-        getLevel = func2;
-        setLevel = action;
+        this.id = id;
+        this.title = title;
+        this.desc = desc;
+        this.tip = tip;
+        this.getCost = getCost;
+        this.getLevel = getLevel;
+        this.setLevel = setLevel;
     }
 }
 
