@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,4 +14,24 @@ public class uiData
         this.path = path;
         this.layer = layer;
     }
+}
+
+/// <summary>
+/// Maps each panel type to its prefab name and layer; panels sharing a layer (tip and choose, for
+/// example) sort against each other rather than against other layers.
+/// </summary>
+public static class UIData
+{
+    public static Dictionary<panelType, uiData> panelsData = new Dictionary<panelType, uiData>()
+    {
+        {panelType.battle, new uiData("PanelBattle", panelLayer.normal)},
+        {panelType.gameover, new uiData("PanelGameOver", panelLayer.normal)},
+        {panelType.levelup, new uiData("PanelLevelUp", panelLayer.normal)},
+        {panelType.money, new uiData("PanelMoney", panelLayer.top)},
+        {panelType.mask, new uiData("PanelMask", panelLayer.normal)},
+        {panelType.menu, new uiData("PanelMenu", panelLayer.normal)},
+        {panelType.statistics, new uiData("PanelStatistics", panelLayer.normal)},
+        {panelType.tip, new uiData("PanelTip", panelLayer.tip)},
+        {panelType.choose, new uiData("PanelChoose", panelLayer.tip)}
+    };
 }
