@@ -36,7 +36,7 @@ public class UIMenuMgr : UIBase
 	
 	void OnClickMusicVolume()
 	{
-		// Same reset and notice as the music slider.
+		// Same reset and notice as the effect slider.
 		sliderMusicVolume.value = 0;
 		UIMgr.instance.PopupTip("箭之世界没有传声媒介");
 	}
